@@ -11,6 +11,8 @@ namespace Rbr.Telemetry.Tests
     public class UdpProviderTests : IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private static readonly int Port = int.Parse(ConfigurationManager.OpenExeConfiguration(
+            typeof(UdpProvider).Assembly.Location).AppSettings.Settings["udpPort"].Value);
         private readonly UdpProvider provider_ = new UdpProvider();
         private readonly UdpClient sender_ = new UdpClient();
         private readonly BlockingCollection<TelemetryInfo> updates_ = new BlockingCollection<TelemetryInfo>();
@@ -42,8 +44,7 @@ namespace Rbr.Telemetry.Tests
 
         private void Send(byte[] datagram)
         {
-            var port = ConfigurationManager.OpenExeConfiguration(typeof(UdpProvider).Assembly.Location).AppSettings.Settings["udpPort"].Value;
-            sender_.Send(datagram, datagram.Length, "127.0.0.1", int.Parse(port));
+            sender_.Send(datagram, datagram.Length, "127.0.0.1", Port);
         }
 
         private TelemetryInfo Next()
