@@ -1,4 +1,3 @@
-using Rbr.Telemetry;
 using SimFeedback.telemetry;
 using Xunit;
 
