@@ -76,6 +76,7 @@ namespace Rbr.Util
                 if (oldWidth != width_)
                 {
                     data_ = new Queue<double>(width_);
+                    count_ = 0;
                     Build();
                 }
             }
