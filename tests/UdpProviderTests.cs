@@ -119,8 +119,11 @@ namespace Rbr.Telemetry.Tests
 
             Send(TelemetryDataTests.Record(1));
             Next();
+            Send(TelemetryDataTests.Record(3)); // step 2 is missed
+            Next();
             Assert.True(provider_.IsConnected);
             Assert.True(SpinWait.SpinUntil(() => !provider_.IsConnected, Wait));
+            Assert.Contains("missed 1 telemetry packets while processing", logger_.Lines);
 
             Send(TelemetryDataTests.Record(2));
             Next();

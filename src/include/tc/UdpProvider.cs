@@ -254,7 +254,7 @@ namespace Rbr.Telemetry
                                 }
                                 else if ((missed = (totalSteps - prevTotalSteps)) > 1 && IsConnected)
                                 { // only count as missing if a game is running
-                                    missingSteps += missed;
+                                    missingSteps += missed - 1;
                                 }
                             }
                             else
