@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 using SimFeedback.telemetry;
 
 namespace Rbr.Telemetry
@@ -205,20 +204,20 @@ namespace Rbr.Telemetry
 				return false;
 			}
 
-			GCHandle pass_doit_already = default;
+			GCHandle handle = default;
 			try
 			{
-				pass_doit_already = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+				handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
 
 				result = (TelemetryData)Marshal.PtrToStructure(
-                    pass_doit_already.AddrOfPinnedObject(),
+                    handle.AddrOfPinnedObject(),
 					typeof(TelemetryData));
 
 				return true;
 			}
 			finally
 			{
-				pass_doit_already.Free();
+				handle.Free();
 			}
 		}
 
