@@ -45,8 +45,7 @@ namespace Rbr.Util
             var coeffIdx = 0;
             foreach (var v in data_)
             {
-                var dv = (double)v;
-                smoothed += coeffs_[coeffIdx++] * dv;
+                smoothed += coeffs_[coeffIdx++] * v;
             }
             data_.Dequeue();
             return smoothed;
@@ -90,11 +89,11 @@ namespace Rbr.Util
             var to = (int)((N - 1) / 2.0);
 
             var scale = N * N;
-            var denom = (double)(N * (scale - 4.0) / 3.0);
+            var denom = N * (scale - 4.0) / 3.0;
             for (var i = 0; i <= to; ++i)
             {
                 var nom = (3.0 * scale - 7.0 - 20.0 * i * i) / 4.0;
-                var Ci = (double)(nom / denom);
+                var Ci = nom / denom;
                 coeffs_[to + i] = Ci;
                 coeffs_[to - i] = Ci;
             }
